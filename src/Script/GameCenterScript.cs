@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameCenterScript : MonoBehaviour {
+    static bool exist = false;
+
+    string[] posString;
+
+    string space = " ";
+    string jumpLine = "\n";
+}
