@@ -1,0 +1,36 @@
+// Stand-in for EasyTouch Controls (ETCJoystick, ETCTouchPad): the host moves the stick and presses the pad
+// in place of the player's thumbs.
+using UnityEngine;
+using UnityEngine.Events;
+
+public class ETCJoystick : MonoBehaviour
+{
+    public UnityEvent<Vector2> onMove = new UnityEvent<Vector2>();
+    public Vector2 axis;
+
+    public void Move(Vector2 value)
+    {
+        axis = value;
+        if (enabled && value != Vector2.zero)
+            onMove.Invoke(value);
+    }
+}
+
+public class ETCTouchPad : MonoBehaviour
+{
+    public UnityEvent onTouchStart = new UnityEvent();
+    public UnityEvent onTouchUp = new UnityEvent();
+    public bool isPressed;
+
+    public void Press()
+    {
+        isPressed = true;
+        onTouchStart.Invoke();
+    }
+
+    public void Release()
+    {
+        isPressed = false;
+        onTouchUp.Invoke();
+    }
+}
