@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WorldMenuLevelScript : MonoBehaviour
+{
+    public int level;
+}
