@@ -33,7 +33,7 @@ public class SkinsSettingsScript : MonoBehaviour {
 	public delegate void RefreshValue();
 	public static event RefreshValue 		OnValueChange;
 
-	private bool exist = false;
+	private static bool exist = false;
 
 	public void Awake()
 	{

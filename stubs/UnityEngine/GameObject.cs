@@ -157,14 +157,13 @@ namespace UnityEngine
         static bool Deliver(MonoBehaviour mb, string methodName, object value)
         {
             bool given = value != Message.None;
-            object arg = given ? value : null;
-            var oneArg = Engine.FindMethod(mb.GetType(), methodName, m =>
+            var oneArg = given ? Engine.FindMethod(mb.GetType(), methodName, m =>
             {
                 var ps = m.GetParameters();
-                return ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg));
-            });
+                return ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value));
+            }) : null;
             var noArg = Engine.FindMethod(mb.GetType(), methodName, m => m.GetParameters().Length == 0);
-            if (oneArg != null && (given || noArg == null)) Engine.Call(mb, oneArg, arg);
+            if (oneArg != null) Engine.Call(mb, oneArg, value);
             else if (noArg != null) Engine.Call(mb, noArg);
             else return false;
             return true;
