@@ -86,6 +86,7 @@ public static class LevelScene
         size.fjoystick = fake.rectTransform; size.fthumb = fakeThumb.rectTransform;
         var follow = Add<FollowThumScript>(joystickGo);
         follow.rectThumb = thumb.rectTransform; follow.rectBack = back.rectTransform; follow.fakeJoystick = fake.rectTransform;
+        joystick.thumb = thumb.rectTransform;
         joystick.onMove.AddListener(follow.NewPos);
         var show = Add<ShowJoystickScript>(joystickGo);
         show.joystick = back; show.thumb = thumb;

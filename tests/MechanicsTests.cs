@@ -206,6 +206,10 @@ public class MechanicsTests : GameTest
         Load("level_2");
         Assert.Contains("Getting device inches: 5.245017", Log);
         Assert.Equal(new Vector2(100, 100), Get<RectTransform>("Canvas_controller/Joystick").sizeDelta);
+        Do("move 1 0");
+        Do("wait 0.5");
+        Do("move 0 0");
+        Assert.True(Get<RectTransform>("Canvas_controller/Joystick").position.x > 0);
         Do("call Canvas_controller/Joystick HideAll");
         Assert.False(Get<Image>("Canvas_controller/Joystick").enabled || Get<Image>("Canvas_controller/Joystick/Thumb").enabled);
         Do("call Canvas_controller/Joystick ShowAll");

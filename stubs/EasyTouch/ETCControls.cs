@@ -1,5 +1,5 @@
 // Stand-in for EasyTouch Controls (ETCJoystick, ETCTouchPad): the host moves the stick and presses the pad
-// in place of the player's thumbs.
+// in place of the player's thumbs. The stick's thumb follows the axis; onMove fires each frame it is held.
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -7,12 +7,20 @@ public class ETCJoystick : MonoBehaviour
 {
     public UnityEvent<Vector2> onMove = new UnityEvent<Vector2>();
     public Vector2 axis;
+    public RectTransform thumb;
+    public float radius = 150;
 
     public void Move(Vector2 value)
     {
         axis = value;
-        if (enabled && value != Vector2.zero)
-            onMove.Invoke(value);
+        if (thumb)
+            thumb.localPosition = value * radius;
+    }
+
+    void Update()
+    {
+        if (axis != Vector2.zero)
+            onMove.Invoke(axis);
     }
 }
 
