@@ -90,6 +90,9 @@ public static class LevelScene
         joystick.onMove.AddListener(follow.NewPos);
         var show = Add<ShowJoystickScript>(joystickGo);
         show.joystick = back; show.thumb = thumb;
+        joystick.onTouchStart.AddListener(show.ShowAll);
+        joystick.onTouchUp.AddListener(show.HideAll);
+        joystick.onTouchUp.AddListener(follow.ComeBackSmooth);
         var jumpGo = Ui("jump", controller);
         var jump = Add<ETCTouchPad>(jumpGo);
         jumpGo.AddComponent<Image>();

@@ -176,7 +176,7 @@ public static class MenuScene
         }
         // "unlock the next level" buttons along the map: one shown, after the last level open
         var unlockRoot = Ui("Unlock", map);
-        unlock.buttonsUnlock = Arr(15, i => { int next = i + 3; return Btn(unlockRoot, "Unlock_" + i, () => unlock.ForceUnlock(next), false).gameObject; });
+        unlock.buttonsUnlock = Arr(14, i => { int next = i + 3; return Btn(unlockRoot, "Unlock_" + i, () => unlock.ForceUnlock(next), false).gameObject; });
         Add<HideVideoScript>(Txt(map, "Hint_video", "Watch a video to unlock the next level").gameObject);
     }
 

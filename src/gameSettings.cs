@@ -55,9 +55,9 @@ public class GameSettingsScript : MonoBehaviour
         sleep = ObscuredPrefs.GetInt("nbrRemoveMonster", 3);
         speed = ObscuredPrefs.GetInt("nbrSpeed",3);
 
-        levelSeagull = ObscuredPrefs.GetInt("levelSeagull", 5);
-        levelTNT = ObscuredPrefs.GetInt("levelTNT", 5);
-        levelNitro = ObscuredPrefs.GetInt("levelNitro", 4);
+        levelSeagull = ObscuredPrefs.GetInt("levelSeagull", 1);
+        levelTNT = ObscuredPrefs.GetInt("levelTNT", 1);
+        levelNitro = ObscuredPrefs.GetInt("levelNitro", 1);
 
         if (GameObject.Find("GooglePlayGames"))
         {

@@ -101,6 +101,15 @@ public class LevelTests : GameTest
         Run("1");
         Assert.Equal(1, PlayerPrefs.GetInt("level_3_1"));
         Assert.Equal(0, PlayerPrefs.GetInt("level_3_2"));
+
+        // level 4: defeat 2 monsters; a crab a kill zone kills counts once
+        PlayerPrefs.SetInt("level_4_0", 0);
+        Load("level_4");
+        foreach (var (crab, star) in new[] { ("Crab_1", 0), ("Crab_2", 1) })
+        {
+            Host.Trigger(Host.Find("Level/" + crab), Host.Find("Level/Kill_zone"), true);
+            Assert.Equal(star, PlayerPrefs.GetInt("level_4_0"));
+        }
     }
 
     [Fact]
@@ -131,6 +140,15 @@ public class LevelTests : GameTest
 
         Do("touch Level/Start_gun");
         Assert.False(Get<UnityEngine.UI.Button>(Buttons + "Button_speed").interactable);
+
+        // a shield not used ends with its level
+        Load("level_3");
+        Do("click " + Buttons + "Button_shield");
+        Run("0.1");
+        Do("click UI/Panel_end/Replay");
+        Do("wait 0.2");
+        Do("touch Level/Crab_2");
+        Assert.True(Voulpy.dead);
     }
 
     [Fact]
@@ -260,6 +278,10 @@ public class LevelTests : GameTest
         Do("click UI/Panel_pause/Main/Menu");
         Do("wait 1");
         Assert.Equal("menu", Scene);
+        Load("level_3");
+        Do("key escape");
+        Assert.True(Active("UI/Panel_pause/Main"));
+        Do("key escape");
     }
 
     [Fact]

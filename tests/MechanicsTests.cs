@@ -163,6 +163,11 @@ public class MechanicsTests : GameTest
         Assert.True(Active("UI/Panel_tuto/Main/Hand_jump") && !Active("UI/Panel_tuto/Main/Hand_joystick"));
         Do("wait 3");
         Assert.Equal(PanelTutoScript.steps.jump, Get<PanelTutoScript>("UI/Panel_tuto").currSteps);
+        float stick = Get<RectTransform>("Canvas_controller/Joystick").position.x;
+        Do("move 1 0");
+        Do("wait 0.5");
+        Do("move 0 0");
+        Assert.True(Get<RectTransform>("Canvas_controller/Joystick").position.x > stick);
 
         Do("jump");
         Do("release");
@@ -210,9 +215,8 @@ public class MechanicsTests : GameTest
         Do("wait 0.5");
         Do("move 0 0");
         Assert.True(Get<RectTransform>("Canvas_controller/Joystick").position.x > 0);
-        Do("call Canvas_controller/Joystick HideAll");
         Assert.False(Get<Image>("Canvas_controller/Joystick").enabled || Get<Image>("Canvas_controller/Joystick/Thumb").enabled);
-        Do("call Canvas_controller/Joystick ShowAll");
+        Do("move 1 0");
         Assert.True(Get<Image>("Canvas_controller/Joystick").enabled && Get<Image>("Canvas_controller/Joystick/Thumb").enabled);
     }
 

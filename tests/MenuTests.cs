@@ -69,7 +69,7 @@ public class MenuTests : GameTest
         GoldMedals(1);
         Stars(3);
         Settings.MyGold = 321; Settings.MyDiamond = 12; Settings.MyLife = 7;
-        Settings.MyLevelSeagull = 1; Settings.MySeagull = 1; Settings.MyLevelNitro = 1; Settings.MyNitro = 1;
+        Settings.MySeagull = 1; Settings.MyNitro = 1;
         Settings.MyLevelTNT = 2; Settings.MyTNT = 5 + 10;
         Load("menu");
 
@@ -145,6 +145,12 @@ public class MenuTests : GameTest
         Load("menu");
         Assert.False(Active("UI/Pages/Map/Hint_video"));
         Assert.False(Active(Map + "Level_4/Boss"));
+
+        // all 16 open: no unlock button left
+        Unlocked(16);
+        foreach (int boss in new[] { 4, 8, 12, 16 }) PlayerPrefs.SetInt("force_unlock_" + boss, 1);
+        Load("menu");
+        Assert.DoesNotContain(Host.Find("UI/Pages/Map/Unlock").GetComponentsInChildren<Button>(true), b => b.gameObject.activeSelf);
     }
 
     [Fact]

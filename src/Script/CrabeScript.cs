@@ -355,7 +355,6 @@ public class CrabeScript : MonoBehaviour
             myCollider.enabled = false;
             myRigidbody.isKinematic = true;
             animator.SetBool("attack", false);
-            missions.MonsterDeadElement();
         }
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for Unity UI (UnityEngine.UI) and its events (UnityEngine.Events), written from the game's calls:
-// Text, Image, Button (onClick), Slider (value kept within its range); UnityEvent with listeners.
+// Text, Image, Button (onClick), Slider (value kept within its range); UnityEvent with the scene's listeners and
+// those added from script.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -14,37 +16,55 @@ namespace UnityEngine.Events
         internal abstract UnityEventBase Copy();
     }
 
+    /// <summary>The scene's own listeners (added while a scene is built, as the inspector wires them), then those
+    /// added from script; RemoveListener and RemoveAllListeners reach only the latter, as in Unity.</summary>
+    internal sealed class Listeners<T>
+    {
+        readonly List<T> scene = new List<T>(), runtime = new List<T>();
+
+        internal void Add(T call) => (Engine.building ? scene : runtime).Add(call);
+        internal void Remove(T call) => runtime.Remove(call);
+        internal void Clear() => runtime.Clear();
+        internal List<T> All() => new List<T>(scene.Concat(runtime));
+
+        internal void CopyTo(Listeners<T> other)
+        {
+            other.scene.AddRange(scene);
+            other.runtime.AddRange(runtime);
+        }
+    }
+
     /// <summary>Listeners called in order; what they ask to load or destroy happens when Invoke returns.</summary>
     public class UnityEvent : UnityEventBase
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
+        readonly Listeners<UnityAction> listeners = new Listeners<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() => Engine.Dispatch(() => { foreach (var call in listeners.ToArray()) call(); });
+        public void Invoke() => Engine.Dispatch(() => { foreach (var call in listeners.All()) call(); });
 
         internal override UnityEventBase Copy()
         {
             var copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
-            copy.listeners.AddRange(listeners);
+            listeners.CopyTo(copy.listeners);
             return copy;
         }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        readonly Listeners<UnityAction<T0>> listeners = new Listeners<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke(T0 arg0) => Engine.Dispatch(() => { foreach (var call in listeners.ToArray()) call(arg0); });
+        public void Invoke(T0 arg0) => Engine.Dispatch(() => { foreach (var call in listeners.All()) call(arg0); });
 
         internal override UnityEventBase Copy()
         {
             var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true);
-            copy.listeners.AddRange(listeners);
+            listeners.CopyTo(copy.listeners);
             return copy;
         }
     }

@@ -112,6 +112,7 @@ public class PanelPauseScript : MonoBehaviour
         Time.timeScale = 1f;
         loadingGO.SetActive(true);
         ShieldPlayerScript.active = false;
+        PanelManagerScript.open = false;
 
         SceneManager.LoadScene(0);
     }

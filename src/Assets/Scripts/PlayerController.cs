@@ -50,6 +50,7 @@ public class PlayerController : MonoBehaviour
         gliderScript = GetComponent<GliderScript>();
         nitroScript = GetComponent<NitroScript>();
         shieldScript = GetComponent<ShieldPlayerScript>();
+        ShieldPlayerScript.active = false;
         animator = GetComponentInChildren<Animator>();
 
         joystick = GameObject.Find("Joystick").GetComponent<ETCJoystick>();
