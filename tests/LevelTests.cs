@@ -174,7 +174,6 @@ public class LevelTests : GameTest
     [Fact]
     public void Enemies_and_traps()
     {
-        ShieldPlayerScript.active = false;
         Load("level_3");
         Stomp("Level/Crab_1");
         Do("wait 1");
@@ -208,7 +207,6 @@ public class LevelTests : GameTest
     [Fact]
     public void Death_revive_lives()
     {
-        ShieldPlayerScript.active = false;
         PlayerPrefs.SetInt("freeRez", 1);
         Settings.MyLife = 5;
         Settings.MyShield = 1;
@@ -404,7 +402,6 @@ public class LevelTests : GameTest
     [Fact]
     public void Boosts_are_free_in_a_challenge()
     {
-        ShieldPlayerScript.active = false;
         Settings.MyShield = 0;
         PlayerPrefs.SetInt("useBoostChallenge", 0);
         Settings.challenge = true;
@@ -422,7 +419,6 @@ public class LevelTests : GameTest
     [Fact]
     public void Revive_is_free_until_a_level_from_4_is_first_finished_then_costs_5_emeralds()
     {
-        ShieldPlayerScript.active = false;
         PlayerPrefs.SetInt("freeRez", 1);
         PlayerPrefs.SetInt("unlock_level_5", 0);
         Settings.MyDiamond = 5;
@@ -450,7 +446,6 @@ public class LevelTests : GameTest
     [InlineData(true, 1, false)]     // a challenge costs no life
     public void A_restart_costs_a_life_and_none_left_opens_the_no_life_panel(bool challenge, int lives, bool noLife)
     {
-        ShieldPlayerScript.active = false;
         PlayerPrefs.SetInt("tutoFinish", 1);
         Settings.MyLife = 1;
         Settings.challenge = challenge;
