@@ -117,7 +117,7 @@ public class GliderScript : MonoBehaviour
                 canFly = false;
                 playerController.StopUsingGlider();
                 ParticleSystem.MainModule settings = removeGlider.main;
-                settings.startRotationY = myTransform.rotation.y;
+                settings.startRotationY = myTransform.eulerAngles.y * Mathf.Deg2Rad;
                 removeGlider.Play();
                 canvasSlider.SetActive(false);
             }

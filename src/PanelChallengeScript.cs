@@ -44,7 +44,8 @@ public class PanelChallengeScript : MonoBehaviour {
 
 	void Awake () {
 		settings = GameObject.Find("GameSettings").GetComponent<GameSettingsScript>();
-		googlePlay = GameObject.Find("GooglePlayGames").GetComponent<GooglePlayGamesScript>();
+		if (GameObject.Find("GooglePlayGames"))
+			googlePlay = GameObject.Find("GooglePlayGames").GetComponent<GooglePlayGamesScript>();
 		currLevel = 1;
 	}
 
@@ -141,14 +142,12 @@ public class PanelChallengeScript : MonoBehaviour {
 			}
 		}
 
-		googlePlay.ShowMiniBoard(currLevel, GooglePlayGames.BasicApi.LeaderboardTimeSpan.Daily, rankingPos, rankingName, rankingScore);
+		if (googlePlay)
+			googlePlay.ShowMiniBoard(currLevel, GooglePlayGames.BasicApi.LeaderboardTimeSpan.Daily, rankingPos, rankingName, rankingScore);
 	}
 
 	IEnumerator Reward(int value) {
-		yield return new WaitForSeconds(1);
-
 		string dayOfWeek = UnbiasedTime.Instance.Now().DayOfWeek.ToString();
-		allAnim[value].enabled = true;
 		
 		if(dayOfWeek == "Monday") {
 			settings.MyGold += goldRewards[value];
@@ -165,6 +164,9 @@ public class PanelChallengeScript : MonoBehaviour {
 		}else {
 			settings.MySpeed += boostRewards[value];
 		}
+
+		yield return new WaitForSeconds(1);
+		allAnim[value].enabled = true;
 	}
 
 	public void LaunchChallenge () {

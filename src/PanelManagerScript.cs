@@ -18,6 +18,10 @@ public class PanelManagerScript : MonoBehaviour {
 		
 	}
 
+	void OnDestroy () {
+		OnEscape -= NoNull;
+	}
+
 	void NoNull () {}
 
 	/* Every window has to close with the escape key */

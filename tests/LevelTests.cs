@@ -169,6 +169,13 @@ public class LevelTests : GameTest
         Assert.True(Voulpy.activeGrounder);
         Do("wait 0.4");
         Assert.False(Voulpy.activeGrounder);
+
+        // a nitro taken while one burns starts full
+        Do("touch Level/BonusNitro/Pickup");
+        Do("move 1 0");
+        Do("wait 1");
+        Do("call LevelData GetBonus nitro");
+        Assert.InRange(Get<UnityEngine.UI.Slider>("Voulpy/Canvas_nitro/Slider").value, 0.95f, 1f);
     }
 
     [Fact]
@@ -193,6 +200,17 @@ public class LevelTests : GameTest
         Do("touch Level/Crab_2");
         Assert.True(Voulpy.dead);
         Assert.True(Active("UI/Panel_rez/Main"));
+
+        // a sleeping totem does not fall on Voulpy; awake again, it does
+        Do("touch Level/Totem_fall");
+        Do("wait 0.1");
+        Do("call Level/Totem_fall DisableEnemy");
+        Do("wait 4");
+        Assert.NotEqual("Attack", Get<Animator>("Level/Totem_fall/Totem").state);
+        Do("call Level/Totem_fall EnableEnemy");
+        Do("touch Level/Totem_fall");
+        Do("wait 4");
+        Assert.Equal("Attack", Get<Animator>("Level/Totem_fall/Totem").state);
     }
 
     static void Stomp(string enemy)
@@ -294,12 +312,23 @@ public class LevelTests : GameTest
         Assert.Equal("gold_open", SpriteOf("UI/Panel_end/Chest"));
         Assert.Equal("2", TextOf("UI/Panel_end/Chest/Count"));
         Assert.InRange(Settings.MyGold - gold, 5, 24);
+        Random.InitState(2); // the second card rolls a skin, then a normal one
         Do("call UI/Panel_end PopUpRewards");
+        Assert.True(System.Enum.IsDefined(typeof(OneRewardScript.skinsNormal), SpriteOf("UI/Panel_end/Reward/ResourceCard/Icon")));
         Do("call UI/Panel_end PopUpRewards");
         Assert.Equal("0", TextOf("UI/Panel_end/Chest/Count"));
         Do("call UI/Panel_end PopUpRewards");
         Do("wait 2");
         Assert.Equal("YOUR REWARDS :", TextOf("UI/Panel_end/Recap/Title"));
+        Assert.True(Active("UI/Panel_end/Recap/Recap_1/Skins"));
+        Assert.False(Active("UI/Panel_end/Recap/Recap_1/Resource"));
+
+        // a bonus card fills the slider of the bonus's level by its quantity
+        Settings.MyLevelSeagull = 1;
+        Settings.MySeagull = 1;
+        Get<OneRewardScript>("UI/Panel_end/Reward").ShowElement(OneRewardScript.loot.fly, 3);
+        Do("wait 1.5");
+        Assert.Equal("4/5", TextOf("UI/Panel_end/Reward/Slider/Text"));
         Assert.Contains("[ads] interstitial", Log);
         Do("click UI/Panel_end/Replay");
         Do("wait 0.2");

@@ -130,6 +130,8 @@ public class MechanicsTests : GameTest
         var rest = cam.position;
         Do("call Main Camera ShakeCamera");
         Assert.True(Vector3.Distance(rest, cam.position) > 0.01f, "the shake moves the camera");
+        Do("wait 0.2");
+        Near(rest, cam.position, 0.01f);
         Do("wait 3");
         Near(Pos("Voulpy") + new Vector3(0, 8, -11), cam.position);
     }
@@ -259,7 +261,7 @@ public class MechanicsTests : GameTest
         Do("call Voulpy/Shadow Visible");
         Assert.Equal("shape_steel", shadow.material.name);
         Do("call Voulpy/Shadow RemoveSteel");
-        Assert.Equal("shape_invisible", shadow.material.name);
+        Assert.Equal("shape_visible", shadow.material.name);
 
         Do("call Level/Decor ExtractMesh");
         Assert.Equal(3, Host.Find("Level/Decor_static").transform.childCount);

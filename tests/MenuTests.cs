@@ -176,6 +176,19 @@ public class MenuTests : GameTest
         Do("click " + Pop + "Play");
         Assert.Equal("level_3", Scene);
         Assert.Equal(3, PlayerPrefs.GetInt("LastLevelLaunch"));
+
+        // no Google Play object: the pop-up still opens, then closes
+        var play = Host.Find("GooglePlayGames");
+        play.SetActive(false);
+        try
+        {
+            Load("menu");
+            Do("click " + Map + "Level_3/Button");
+            Do("wait 0.5");
+            Do("click " + Pop + "Close");
+            Assert.Equal("idle_popup_level", Get<Animator>("UI/Panel_level/PopUp").state);
+        }
+        finally { play.SetActive(true); }
     }
 
     [Fact]

@@ -101,6 +101,8 @@ public class OneCardScript : MonoBehaviour {
 		public void GenerateCards(card newCard){
 
 				currCard = newCard;
+				foreach (GameObject star in allStars)
+						star.SetActive (false);
 
 				icon.rectTransform.sizeDelta = new Vector2(200f,200f);
 

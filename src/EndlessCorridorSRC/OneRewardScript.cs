@@ -301,7 +301,7 @@ public class OneRewardScript : MonoBehaviour {
 					numericText.text = "x" + quantity;
 			}
 
-			if (startBonus >= settings.levelUpRef[currLevelItem - 1]) {
+			if (endBonus >= settings.levelUpRef[currLevelItem - 1]) {
 					ActivateUpgrade ();
 			}
 
@@ -324,14 +324,14 @@ public class OneRewardScript : MonoBehaviour {
 
 				int current = (int)slider.value;
 
-				if (current < 9) {
-						current += skinsQuantity;
-						if (current >= 10){
-								current = 10;
+				if (current < slider.maxValue) {
+						current += (int)(endBonus - startBonus);
+						if (current >= slider.maxValue){
+								current = (int)slider.maxValue;
 						}
 
 						slider.value = current;
-						sliderText.text = current + "/10";
+						sliderText.text = current + "/" + slider.maxValue;
 						
 
 				}

@@ -122,7 +122,7 @@ public class CrabeScript : MonoBehaviour
             animator.SetBool("die", true);
             StartCoroutine(go_die());
         }
-        else if (player.dead) {
+        else if (player && player.dead) {
             if (curr_state != state.idle) {
                 animator.SetBool("attack", false);
                 move_particlesGO.SetActive(false);
@@ -131,11 +131,11 @@ public class CrabeScript : MonoBehaviour
         }
 
 
-        if (debug && CheckKill(player.GetComponent<CharacterController>()))
+        if (debug && player && CheckKill(player.GetComponent<CharacterController>()))
         {
             Debug.DrawLine(transform.position, player.transform.position, Color.red);
         }
-        else if (debug)
+        else if (debug && player)
         {
             Debug.DrawLine(transform.position, player.transform.position, Color.yellow);
         }

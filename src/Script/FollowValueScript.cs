@@ -72,6 +72,8 @@ public class FollowValueScript : MonoBehaviour {
             validIcon.enabled = true;
             myText.text = string.Empty;
         }
+        else if (isTarget)
+            validIcon.enabled = false;
 
     }
 }

@@ -38,7 +38,8 @@ public GooglePlayGamesScript googlePlay;
 		currLevel = level;
 		FormatMissions (level);RecordAndMedal (level);
 		boardScore_name.text = string.Empty;
-		googlePlay.ShowMiniBoard (int.Parse (level), GooglePlayGames.BasicApi.LeaderboardTimeSpan.Weekly,rankingPos,rankingName,rankingScore);
+		if (googlePlay)
+			googlePlay.ShowMiniBoard (int.Parse (level), GooglePlayGames.BasicApi.LeaderboardTimeSpan.Weekly,rankingPos,rankingName,rankingScore);
 		print (level);
 		CancelInvoke ("ProtectPopUp");
 		Invoke ("ProtectPopUp", 0.42f);
@@ -117,7 +118,8 @@ public GooglePlayGamesScript googlePlay;
 	}
 	public void ShowLeaderBoard ()
 	{
-		googlePlay.ShowLevelLeaderBoard (int.Parse (currLevel));
+		if (googlePlay)
+			googlePlay.ShowLevelLeaderBoard (int.Parse (currLevel));
 	}
 	void RecordAndMedal(string level)
 	{

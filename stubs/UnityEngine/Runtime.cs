@@ -195,7 +195,7 @@ namespace UnityEngine
     }
 
     /// <summary>No Java here: static calls are logged, static fields are kept in memory.</summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
         readonly string className;
@@ -207,6 +207,8 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName) => statics.TryGetValue(className + "." + fieldName, out var v) && v is T t ? t : default;
         public void SetStatic<T>(string fieldName, T value) => statics[className + "." + fieldName] = value;
+
+        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -32,6 +32,7 @@ public class DaldadorScript : MonoBehaviour {
 		}else{
 			print ("caca");
 		}
+		stream.Close();
 		
 	}
 }

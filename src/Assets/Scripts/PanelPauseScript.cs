@@ -77,7 +77,7 @@ public class PanelPauseScript : MonoBehaviour
 
     void OnApplicationPause(bool pauseStatus)
     {
-        if (BDScript.isPlaying)
+        if (BDScript.isPlaying || levelData.levelFinish)
         {
             return;
         }

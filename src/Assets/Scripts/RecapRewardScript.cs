@@ -62,7 +62,7 @@ public class RecapRewardScript : MonoBehaviour {
             TextQuantity.text = "+" + quantity;
         }
 
-        if (currLoot == loot.gold)
+        else if (currLoot == loot.gold)
         {
             resourceGo.SetActive(true);
             iconResource.sprite = Resources.Load<Sprite>("coin");

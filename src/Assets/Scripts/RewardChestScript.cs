@@ -300,7 +300,6 @@ public class RewardChestScript : MonoBehaviour
         {
             int R = UnityEngine.Random.Range(0, 100);
 
-            R = 60;
             if (UnityEngine.PlayerPrefs.GetInt("firstTuto", 0) == 1)
                 R = 30;
 

@@ -14,6 +14,9 @@ public class SecondTestScript : MonoBehaviour {
         myLib.CallStatic("GetReferrer");
 
         test.text = myLib.GetStatic<string>("myReferrer") + "";
+
+        unityPlayer.Dispose();
+        myLib.Dispose();
 	}
 	
 	// Update is called once per frame

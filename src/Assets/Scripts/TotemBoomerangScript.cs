@@ -46,11 +46,15 @@ public class TotemBoomerangScript : MonoBehaviour {
 	public void DisableEnemy ()
 	{
 		sphereCollider.enabled = false;
+		playerIn = false;
+		StopCoroutine ("Attack");
 	}
 
 	public void EnableEnemy ()
 	{
 		sphereCollider.enabled = true;
+		canAttack = true;
+		canRotate = true;
 	}
 
 	IEnumerator Attack() {

@@ -46,11 +46,16 @@ public class TotemFallScript : MonoBehaviour {
 	public void DisableEnemy ()
 	{
 		sphereCollider.enabled = false;
+		playerIn = false;
+		StopCoroutine ("Fall");
+		myCollider.enabled = false;
 	}
 
 	public void EnableEnemy ()
 	{
 		sphereCollider.enabled = true;
+		canAttack = true;
+		canRotate = true;
 	}
 
 	IEnumerator Fall() {

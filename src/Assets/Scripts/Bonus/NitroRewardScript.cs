@@ -23,6 +23,7 @@ public class NitroRewardScript : MonoBehaviour {
     private void OnEnable()
     {
         pos = 0;
+        pulse = false;
         StartCoroutine("DelayNitro");
         startTime = Time.realtimeSinceStartup + timeToGetAll;
     }

@@ -60,6 +60,7 @@ public class NitroScript : MonoBehaviour
     public void GetNitro()
     {
         currTimeGlider = maxTimeGlider;
+        startTime = Time.realtimeSinceStartup;
 
         nitroSlider.maxValue = 1;
         nitroSlider.value = 1;

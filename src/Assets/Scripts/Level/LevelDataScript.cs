@@ -340,7 +340,7 @@ public class LevelDataScript : MonoBehaviour {
             
         }
         
-        if (PlayerPrefs.GetInt("unlock_level_" + (level + 1), 0) == 0 && !settings.challenge)
+        if (PlayerPrefs.GetInt("unlock_level_" + (level + 1), 0) == 0 && (!settings || !settings.challenge))
         {
             if (level >= 4)
             {
@@ -350,7 +350,7 @@ public class LevelDataScript : MonoBehaviour {
             PlayerPrefs.SetInt("newunlock_level_" + (level + 1), 1);
         }
 
-        if (!settings.challenge)
+        if (!settings || !settings.challenge)
         {
 
             var p = new Parameter[]

@@ -26,8 +26,8 @@ public class PanelChallengeGameScript : MonoBehaviour
 	}
 
 	public void Show(){
-		myAnimator.Play ("popUpPanelUpgrade", 0, 0);
 		mainGO.SetActive (true);
+		myAnimator.Play ("popUpPanelUpgrade", 0, 0);
 	}
 
 	public void Close(){

@@ -284,7 +284,7 @@ public class MissionsLevelScript : MonoBehaviour
     {
         if (missionNoMonster)
         {
-            if (currMonster == 0)
+            if (currMonster + currMonsterElement == 0)
             {
                 ValideMissions(reference[3]);
             }

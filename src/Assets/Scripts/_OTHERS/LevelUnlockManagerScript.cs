@@ -99,30 +99,30 @@ public class LevelUnlockManagerScript : MonoBehaviour {
                     }
                     if (i == 4)
                     {
+                        if (googlePlay)
+                            googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.first_world);
+                        PlayerPrefs.SetInt("freeRez", 0);
                         if(PlayerPrefs.GetInt("rateLater", 0) == 1)
                         {
-                            if (googlePlay)
-                                googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.first_world);
-                            PlayerPrefs.SetInt("freeRez", 0);
                             panelRate.Show();
                         }
                     }
                     if (i == 8)
                     {
+                        if (googlePlay)
+                            googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.second_world);
                         if(PlayerPrefs.GetInt("rateLater", 0)==1)
                         {
                             panelRate.Show();
-                            if (googlePlay)
-                                googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.second_world);
                         }
                     }
                     if (i == 12)
                     {
+                        if (googlePlay)
+                            googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.third_world);
                         if(PlayerPrefs.GetInt("rateLater", 0) == 1)
                         {
                             panelRate.Show();
-                            if (googlePlay)
-                                googlePlay.UnlockAchievement(GooglePlayGamesScript.achievements.third_world);
                         }
                     }
 

@@ -140,9 +140,9 @@ public class CameraFollowScript : MonoBehaviour
 					newPosition_z = Mathf.SmoothDamp (transform.position.z, (target.position.z+offset_z-offset_cam), ref zVelocity, smoothTime);
 				}
 			}else if(curr_focus == focus.down_left){
-				newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam/2, ref xVelocity, smoothTime);
 				if(!zmax_enabled){
 					newPosition_z = Mathf.SmoothDamp (transform.position.z, (target.position.z+offset_z-offset_cam), ref zVelocity, smoothTime);
+					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam/2, ref xVelocity, smoothTime);
 				}else{
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam, ref xVelocity, smoothTime);				
 				}
@@ -154,9 +154,9 @@ public class CameraFollowScript : MonoBehaviour
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam, ref xVelocity, smoothTime);				
 				}
 			}else if(curr_focus == focus.down_right){
-				newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam/2, ref xVelocity, smoothTime);
 				if(!zmax_enabled){
 					newPosition_z = Mathf.SmoothDamp (transform.position.z, (target.position.z+offset_z-offset_cam), ref zVelocity, smoothTime);
+					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam/2, ref xVelocity, smoothTime);
 				}else{
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam, ref xVelocity, smoothTime);				
 				}
@@ -168,16 +168,16 @@ public class CameraFollowScript : MonoBehaviour
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam, ref xVelocity, smoothTime);				
 				}
 			}else if(curr_focus == focus.top_left){
-				newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam/2, ref xVelocity, smoothTime);
 				if(!zmax_enabled){
 					newPosition_z = Mathf.SmoothDamp (transform.position.z, (target.position.z+offset_z+offset_cam-5f), ref zVelocity, smoothTime);
+					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam/2, ref xVelocity, smoothTime);
 				}else{
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x-offset_cam, ref xVelocity, smoothTime);				
 				}
 			}else if(curr_focus == focus.top_right){
-				newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam/2, ref xVelocity, smoothTime);
 				if(!zmax_enabled){
 					newPosition_z = Mathf.SmoothDamp (transform.position.z, (target.position.z+offset_z+offset_cam-5f), ref zVelocity, smoothTime);
+					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam/2, ref xVelocity, smoothTime);
 				}else{
 					newPosition_x = Mathf.SmoothDamp (transform.position.x, target.position.x+offset_cam, ref xVelocity, smoothTime);				
 				}

@@ -36,7 +36,7 @@ public class CameraShake : MonoBehaviour
 
     IEnumerator Shake()
     {
-        while (shakeDuration > 0.01f)
+        while (shakeDuration != 0f)
         {
             if (shakeDuration > 0)
             {

@@ -36,6 +36,7 @@ public class ChangeMaterialScript : MonoBehaviour
 			visible=true;
 			myRenderer.material = allMaterials[0];
 		}else if(steel){
+			visible=true;
 			myRenderer.material = allMaterials[2];		
 		}
 	}
