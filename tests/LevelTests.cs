@@ -109,6 +109,12 @@ public class LevelTests : GameTest
         {
             Host.Trigger(Host.Find("Level/" + crab), Host.Find("Level/Kill_zone"), true);
             Assert.Equal(star, PlayerPrefs.GetInt("level_4_0"));
+            if (star == 0)
+            {
+                Do("key escape");
+                Assert.EndsWith(" 1/2", TextOf("UI/Panel_pause/Main/Missions_pause/Mission_0"));
+                Do("key escape");
+            }
         }
     }
 

@@ -201,7 +201,7 @@ public class MissionsDataScript : MonoBehaviour
         }
         else if (currMission == missions.monster)
         {
-            return missionsLevel.currMonster;
+            return missionsLevel.currMonster + missionsLevel.currMonsterElement;
         }
         else if (currMission == missions.nitro)
         {
@@ -209,7 +209,7 @@ public class MissionsDataScript : MonoBehaviour
         }
         else if (currMission == missions.noMonster)
         {
-            return missionsLevel.currMonster;
+            return missionsLevel.currMonster + missionsLevel.currMonsterElement;
         }
         else if (currMission == missions.plane)
         {
