@@ -105,7 +105,7 @@ public class CrabeScript : MonoBehaviour
 	
 	}
 
-    private bool CheckJe()
+    private bool CheckPlayerAbove()
     {
         return (playerTransform.position.y - (my_collider.size.y / 5) > myTransform.position.y);
     }

@@ -39,9 +39,9 @@ public class FollowThumScript : MonoBehaviour {
 	}
 
     public void NewPos(Vector2 posThum) {
-        float tmp = (rectThumb.position - rectBack.position).magnitude;
+        float distance = (rectThumb.position - rectBack.position).magnitude;
         smoothFake = false;
-        if (normalizedMe(tmp) >= 0.6f) {
+        if (normalizedMe(distance) >= 0.6f) {
             savThumb = rectThumb.position;
             rectBack.position = Vector3.Lerp(rectBack.position, rectThumb.position, Time.deltaTime * 1.6f);
             rectThumb.position = savThumb;
@@ -56,8 +56,8 @@ public class FollowThumScript : MonoBehaviour {
         fakeJoystick.position = rectBack.position;
     }
 
-    float normalizedMe(float tmp) {
-        return (tmp / maxValue);
+    float normalizedMe(float distance) {
+        return (distance / maxValue);
     }
 
 }

@@ -45,29 +45,29 @@ public class FollowValueScript : MonoBehaviour {
 
     public void ChangeText() {
 
-        int text = 0;
+        int value = 0;
         if (myType == type.gold) {
-            text = settings.MyGold;
+            value = settings.MyGold;
         }
         else if (myType == type.diamond) {
-            text = settings.MyDiamond;
+            value = settings.MyDiamond;
         }
         else if (myType == type.life) {
-            text = settings.MyLife;
+            value = settings.MyLife;
         }
         else if (myType == type.stars) {
-            text = settings.MyStars;
+            value = settings.MyStars;
         }
         else if (myType == type.medalGold) {
-            text = settings.MyMedalGold;
+            value = settings.MyMedalGold;
         }
 
-        myText.text = text + string.Empty;
+        myText.text = value + string.Empty;
 
         if (!string.IsNullOrEmpty(addString))
             myText.text += addString;
 
-        if (isTarget && text >= target)
+        if (isTarget && value >= target)
         {
             validIcon.enabled = true;
             myText.text = string.Empty;

@@ -124,18 +124,18 @@ public GooglePlayGamesScript googlePlay;
 	void RecordAndMedal(string level)
 	{
 		float record = PlayerPrefs.GetFloat("best_record" + level,-1);
-		int[] get = medalReference.GetTimer (int.Parse(level));
+		int[] medalTimes = medalReference.GetTimer (int.Parse(level));
 
 		for (int i = 0;i < AllMedals.Length;i ++) {
 			AllMedals[i].SetActive(false);
 		}
 
 		if (record != -1) {
-			if (record <= get[2]) {
+			if (record <= medalTimes[2]) {
 				AllMedals[3].SetActive(true);
-			} else if (record <= get[1]) {
+			} else if (record <= medalTimes[1]) {
 				AllMedals[2].SetActive(true);
-			} else if (record <= get[0]) {
+			} else if (record <= medalTimes[0]) {
 				AllMedals[1].SetActive(true);
 			} else {
 				AllMedals[0].SetActive(true);

@@ -157,7 +157,7 @@ public class PanelPauseScript : MonoBehaviour
     {
         int id1m1 = missionsData.GetBackMission(0, LevelDataScript.idlevel)[0];
         int id1m2 = missionsData.GetBackMission(1, LevelDataScript.idlevel)[0];
-        int id2m3 = missionsData.GetBackMission(2, LevelDataScript.idlevel)[0];
+        int id1m3 = missionsData.GetBackMission(2, LevelDataScript.idlevel)[0];
 
         int value1 = missionsData.GetBackMission(0, LevelDataScript.idlevel)[1];
         int value2 = missionsData.GetBackMission(1, LevelDataScript.idlevel)[1];
@@ -188,6 +188,6 @@ public class PanelPauseScript : MonoBehaviour
 
         missionsStr[0].text = (missionsData.textMissions[id1m1] + "  " + currScore1 + "/" + value1).ToUpper();
         missionsStr[1].text = (missionsData.textMissions[id1m2] + "  " + currScore2 + "/" + value2).ToUpper();
-        missionsStr[2].text = (missionsData.textMissions[id2m3] + "  " + currScore3 + "/" + value3).ToUpper();
+        missionsStr[2].text = (missionsData.textMissions[id1m3] + "  " + currScore3 + "/" + value3).ToUpper();
     }
 }

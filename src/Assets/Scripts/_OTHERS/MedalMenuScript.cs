@@ -17,13 +17,13 @@ public class MedalMenuScript : MonoBehaviour {
         medalReference = GameObject.Find("MedalReference").GetComponent<MedalReferenceScript>();
         myImage = gameObject.GetComponent<Image>();
 
-        int[] gg = medalReference.GetTimer(level);
+        int[] medalTime = medalReference.GetTimer(level);
         if (value != -1)
         {
             myImage.color = colors[1];
-            if (value <= gg[2])
+            if (value <= medalTime[2])
                 myImage.sprite = Resources.Load<Sprite>("icon_gold");
-            else if (value <= gg[1])
+            else if (value <= medalTime[1])
                 myImage.sprite = Resources.Load<Sprite>("medaille fer");
             else
                 myImage.sprite = Resources.Load<Sprite>("medaille bois");

@@ -206,8 +206,8 @@ public class CameraFollowScript : MonoBehaviour
 		
 		if(zmax_enabled)
 		{
-			Vector3 aiz = (target.position-save_last_pos_mod);
-			offset_z_side = 0.7f*aiz.z;
+			Vector3 delta_from_mod = (target.position-save_last_pos_mod);
+			offset_z_side = 0.7f*delta_from_mod.z;
 			newPosition_z = Mathf.SmoothDamp (transform.position.z, z_max+offset_z_side, ref zVelocity, smoothTime);
 		}
 
