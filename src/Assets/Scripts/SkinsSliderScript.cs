@@ -39,6 +39,6 @@ public class SkinsSliderScript : MonoBehaviour {
 
 		sliderText.text = currSkinValue + "/10";
 
-		mySlider.value = (float)currSkinValue;
+		mySlider.value = currSkinValue;
 	}
 }

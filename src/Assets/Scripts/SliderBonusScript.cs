@@ -49,8 +49,8 @@ public class SliderBonusScript : MonoBehaviour {
 			} else if (startBonus >= settings.levelUpRef [settings.MyLevelSeagull - 1]) {
 				ActivateUpgrade ();
 			}
-			mySlider.maxValue = (float)settings.levelUpRef [settings.MyLevelSeagull - 1];
-			mySlider.value = (float)settings.GetCurrentSeagull ();
+			mySlider.maxValue = settings.levelUpRef [settings.MyLevelSeagull - 1];
+			mySlider.value = settings.GetCurrentSeagull ();
 		}
 		else if (currBonus == bonus.tnt) {
 			startBonus = settings.GetCurrentTNT ();
@@ -63,8 +63,8 @@ public class SliderBonusScript : MonoBehaviour {
 			} else if (startBonus >= settings.levelUpRef [settings.MyLevelTNT - 1]) {
 				ActivateUpgrade ();
 			}
-			mySlider.maxValue = (float)settings.levelUpRef [settings.MyLevelTNT - 1];
-			mySlider.value = (float)settings.GetCurrentTNT ();
+			mySlider.maxValue = settings.levelUpRef [settings.MyLevelTNT - 1];
+			mySlider.value = settings.GetCurrentTNT ();
 		}
 		else if (currBonus == bonus.nitro) {
 			startBonus = settings.GetCurrentNitro ();
@@ -77,8 +77,8 @@ public class SliderBonusScript : MonoBehaviour {
 			} else if (startBonus >= settings.levelUpRef [settings.MyLevelNitro - 1]) {
 				ActivateUpgrade ();
 			}
-			mySlider.maxValue = (float)settings.levelUpRef [settings.MyLevelNitro - 1];
-			mySlider.value = (float)settings.GetCurrentNitro ();
+			mySlider.maxValue = settings.levelUpRef [settings.MyLevelNitro - 1];
+			mySlider.value = settings.GetCurrentNitro ();
 		}
 	}
 

@@ -92,8 +92,7 @@ public class NitroScript : MonoBehaviour
     {
         if (useNitro)
         {
-            float currTime = Time.realtimeSinceStartup;
-            currTimeGlider -= currTime - startTime;
+            currTimeGlider -= Time.realtimeSinceStartup - startTime;
             useNitro = false;
         }
     }
@@ -120,8 +119,7 @@ public class NitroScript : MonoBehaviour
     {
         if (useNitro)
         {
-            float currTime = Time.realtimeSinceStartup;
-            float diff = currTime - startTime;
+            float diff = Time.realtimeSinceStartup - startTime;
             if (diff < currTimeGlider)
                 nitroSlider.value = (currTimeGlider / maxTimeGlider) - (diff / maxTimeGlider);
             else

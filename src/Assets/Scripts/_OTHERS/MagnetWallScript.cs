@@ -13,7 +13,7 @@ public class MagnetWallScript : MonoBehaviour {
 
         if (GameObject.Find("Voulpy"))
         {
-            player = GameObject.Find("Voulpy").GetComponent<CharacterController>() as CharacterController;
+            player = GameObject.Find("Voulpy").GetComponent<CharacterController>();
             playerTransform = player.GetComponent<Transform>();
         }
 
