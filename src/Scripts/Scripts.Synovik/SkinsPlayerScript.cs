@@ -88,55 +88,55 @@ public class SkinsPlayerScript : MonoBehaviour {
 		Refresh (skinsSettings.skinsSelected);
 	}
 		
-	public void Refresh(SkinsSettingsScript.Skins tmp) {
+	public void Refresh(SkinsSettingsScript.Skins skin) {
 		normalHat.SetActive (false);
-		if (tmp == 0 ) {
+		if (skin == SkinsSettingsScript.Skins.Render_Base_Skin ) {
 			normalHat.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Hermes_Helmet) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Hermes_Helmet) {
 			hermes.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Hermit_Crab_Helmet) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Hermit_Crab_Helmet) {
 			bernard.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Inca) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Inca) {
 			inca.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Indiana_Jones) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Indiana_Jones) {
 			indiana.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Indigene) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Indigene) {
 			bowlcut.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Jack_Sparrow) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Jack_Sparrow) {
 			jackSparrow.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Lil_Kraken) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Lil_Kraken) {
 			lilKraken.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_One_Piece) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_One_Piece) {
 			strawhat.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Pirate) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Pirate) {
 			pirateHat.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Skull) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Skull) {
 			skull.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Indian) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Indian) {
 			indian.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Crown) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Crown) {
 			crown.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Beer_Helmet) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Beer_Helmet) {
 			beer.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Conquistadore) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Conquistadore) {
 			conquistador.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Bonnet) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Bonnet) {
 			bonnet.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Tropical_Forest) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Tropical_Forest) {
 			akuMask.SetActive (true);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Eyes) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Eyes) {
 			onlyEyes.SetActive (true);
 			normalEyes.SetActive (false);
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Zombi) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Zombi) {
 			normalEyes.SetActive (false);
 			zombiEyes.SetActive (true);
 			bodyRenderer.material = materialZombi;
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Helmet) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Helmet) {
 			helmetdark.SetActive (true);
 			normalEyes.SetActive (false);
 			onlyEyes.SetActive (true);
 			bodyRenderer.material = materialDarkHelmet;
-		} else if (tmp == SkinsSettingsScript.Skins.Render_Unicorn) {
+		} else if (skin == SkinsSettingsScript.Skins.Render_Unicorn) {
 			bodyRenderer.material = materialUnicorn;
 			unicorn.SetActive (true);
 			normalEyes.SetActive (false);

@@ -110,45 +110,45 @@ public class MissionsLevelScript : MonoBehaviour
 
     private void DefineMissionAndValue(int[] oneMission)
     {
-        if (oneMission[0] == 0)
+        if (oneMission[0] == (int)MissionsDataScript.missions.gold)
         {
             missionGold = true;
             nbrGoldGoal = oneMission[1];
         }
-        else if (oneMission[0] == 1)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.secret)
         {
             missionZone = true;
         }
-        else if (oneMission[0] == 2)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.monster)
         {
             missionMonster = true;
             nbrMonsterGoal = oneMission[1];
         }
-        else if (oneMission[0] == 3)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.noMonster)
         {
             missionNoMonster = true;
         }
-        else if (oneMission[0] == 4)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.jump)
         {
             missionJump = true;
             nbrJumpGoal = oneMission[1];
         }
-        else if (oneMission[0] == 5)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.box)
         {
             missionBox = true;
             nbrBoxGoal = oneMission[1];
         }
-        else if (oneMission[0] == 6)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.plane)
         {
             missionPlaneur = true;
             nbrCircleGoal = oneMission[1];
         }
-        else if (oneMission[0] == 7)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.tnt)
         {
             missionTNT = true;
             nbrTNTKill = oneMission[1];
         }
-        else if (oneMission[0] == 8)
+        else if (oneMission[0] == (int)MissionsDataScript.missions.nitro)
         {
             missionNitro = true;
             nbrNitroGold = oneMission[1];
@@ -226,49 +226,49 @@ public class MissionsLevelScript : MonoBehaviour
         {
             if (currGold >= nbrGoldGoal)
             {
-                ValideMissions(reference[0]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.gold]);
             }
         }
         if (missionZone)
         {
             if (currZone >= 2)
             {
-                ValideMissions(reference[1]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.secret]);
             }
         }
         if (missionMonster)
         {
             if ((currMonster + currMonsterElement) >= nbrMonsterGoal)
             {
-                ValideMissions(reference[2]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.monster]);
             }
         }
         if (missionBox)
         {
             if (currBox >= nbrBoxGoal)
             {
-                ValideMissions(reference[5]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.box]);
             }
         }
         if (missionPlaneur)
         {
             if (currCircle >= nbrCircleGoal)
             {
-                ValideMissions(reference[6]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.plane]);
             }
         }
         if (missionTNT)
         {
             if (currTNTKill >= nbrTNTKill)
             {
-                ValideMissions(reference[7]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.tnt]);
             }
         }
         if (missionNitro)
         {
             if (currNitroGold >= nbrNitroGold)
             {
-                ValideMissions(reference[8]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.nitro]);
             }
         }
     }
@@ -286,14 +286,14 @@ public class MissionsLevelScript : MonoBehaviour
         {
             if (currMonster + currMonsterElement == 0)
             {
-                ValideMissions(reference[3]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.noMonster]);
             }
         }
         if (missionJump)
         {
             if (currJump <= nbrJumpGoal)
             {
-                ValideMissions(reference[4]);
+                ValideMissions(reference[(int)MissionsDataScript.missions.jump]);
             }
         }
     }
