@@ -7,7 +7,7 @@ public class NitroRewardScript : MonoBehaviour {
 
     public float framerate = 0.05f;
     public int timeToGetAll = 5;
-    private float startTime;
+    private float endTime;
     private int pos;
     private bool pulse;
 
@@ -25,7 +25,7 @@ public class NitroRewardScript : MonoBehaviour {
         pos = 0;
         pulse = false;
         StartCoroutine("DelayNitro");
-        startTime = Time.realtimeSinceStartup + timeToGetAll;
+        endTime = Time.realtimeSinceStartup + timeToGetAll;
     }
 
     IEnumerator DelayNitro()
@@ -45,13 +45,13 @@ public class NitroRewardScript : MonoBehaviour {
 
     private void Update()
     {
-        if (!pulse && startTime - 2.0f < Time.realtimeSinceStartup)
+        if (!pulse && endTime - 2.0f < Time.realtimeSinceStartup)
         {
             pulse = true;
             for (int i = 0; i < animNitro.Length; i++)
                 animNitro[i].Play("NitroGoldPulse");
         }
-        if (startTime < Time.realtimeSinceStartup)
+        if (endTime < Time.realtimeSinceStartup)
         {
             gameObject.SetActive(false);
         }

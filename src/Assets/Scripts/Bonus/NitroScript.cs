@@ -19,8 +19,8 @@ public class NitroScript : MonoBehaviour
     private bool useNitro = false;
 
     private float startTime;
-    private float currTimeGlider = 0;
-    private float maxTimeGlider = 1.3f;
+    private float currTimeNitro = 0;
+    private float maxTimeNitro = 1.3f;
 
     // Script
     private ActivateBonusScript activateBonusScript;
@@ -52,14 +52,14 @@ public class NitroScript : MonoBehaviour
         redEmit = redPiment.emission;
         redEmitsmall = redPimentsmall.emission;
 
-        maxTimeGlider = bonusSettings.GetCurrDuration(BonusSettingsScript.bonus.nitro);
+        maxTimeNitro = bonusSettings.GetCurrDuration(BonusSettingsScript.bonus.nitro);
 
         speed = 25;
     }
 
     public void GetNitro()
     {
-        currTimeGlider = maxTimeGlider;
+        currTimeNitro = maxTimeNitro;
         startTime = Time.realtimeSinceStartup;
 
         nitroSlider.maxValue = 1;
@@ -92,7 +92,7 @@ public class NitroScript : MonoBehaviour
     {
         if (useNitro)
         {
-            currTimeGlider -= Time.realtimeSinceStartup - startTime;
+            currTimeNitro -= Time.realtimeSinceStartup - startTime;
             useNitro = false;
         }
     }
@@ -120,8 +120,8 @@ public class NitroScript : MonoBehaviour
         if (useNitro)
         {
             float diff = Time.realtimeSinceStartup - startTime;
-            if (diff < currTimeGlider)
-                nitroSlider.value = (currTimeGlider / maxTimeGlider) - (diff / maxTimeGlider);
+            if (diff < currTimeNitro)
+                nitroSlider.value = (currTimeNitro / maxTimeNitro) - (diff / maxTimeNitro);
             else
             {
                 RemoveNitro();
