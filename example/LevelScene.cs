@@ -608,7 +608,7 @@ public static class LevelScene
         return portal;
     }
 
-    // small helpers of the scene (job 23) and the developer's collider check (job 25)
+    // small helpers of the scene and the developer's collider check
     static void Helpers(GameObject level, GameObject ui, GameObject voulpy)
     {
         var boost = ui.transform.Find("Boost").GetComponent<BoostScript>();

@@ -1,4 +1,4 @@
-// Jobs 9-17 of JOBS.md (a level, from the start gun to the reward chest) and the rules they rest on.
+// A level, from the start gun to the reward chest, and the rules it rests on.
 // Level 3: medals {44, 34, 24} s, challenge {40, 30, 21} s; missions secret 2 (star 0), no monster (1), gold 20 (2).
 // A run's time counts the frames after the start gun: each command that steps adds 1/60 s.
 using System.Linq;

@@ -1,4 +1,4 @@
-// The menu's jobs (2–8, 24, 25) and the rules they rest on.
+// The menu and the rules it rests on.
 using System;
 using System.IO;
 using System.Linq;
